@@ -1,0 +1,22 @@
+using System;
+using System.Globalization;
+
+/// <summary>
+/// dotnet run --project example -- game | editor: builds that scene and hands it the user's input.
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        string scene = args.Length == 1 ? args[0] : string.Empty;
+        switch (scene)
+        {
+            default:
+                Console.WriteLine("usage: dotnet run --project example -- game | editor");
+                return 1;
+        }
+        Host.Run(Console.In);
+        return 0;
+    }
+}

@@ -1,0 +1,5 @@
+public enum CannonState
+{
+    None,
+    Stay
+}

@@ -1,0 +1,7 @@
+public enum GameState
+{
+    Look,
+    Fighting,
+    Win,
+    Lost
+}

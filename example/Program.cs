@@ -12,6 +12,9 @@ public static class Program
         string scene = args.Length == 1 ? args[0] : string.Empty;
         switch (scene)
         {
+            case "game":
+                GameScene.Build();
+                break;
             default:
                 Console.WriteLine("usage: dotnet run --project example -- game | editor");
                 return 1;

@@ -471,6 +471,8 @@ public class Game_Manager : MonoBehaviour
         // Wall and ceiling start hidden and grow back in only when the level data asks for them.
         Wall.transform.localScale = Vector3.zero;
         Ceiling.transform.localScale = Vector3.zero;
+        Wall.SetActive(true);
+        Ceiling.SetActive(true);
         Debug.Log("mission_name:" + mission_name);
 
 		string[] ss = mission_name.Split('_');

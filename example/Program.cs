@@ -15,6 +15,9 @@ public static class Program
             case "game":
                 GameScene.Build();
                 break;
+            case "editor":
+                EditorScene.Build();
+                break;
             default:
                 Console.WriteLine("usage: dotnet run --project example -- game | editor");
                 return 1;

@@ -18,7 +18,7 @@ public class LocalNotificationManager : MonoBehaviour
 
     public void NotificationMessage(string message, System.DateTime newDate, bool isRepeatDay)
     {
-
+        SetNotificationMessage(message, newDate.Hour, newDate.Minute, newDate.Second, isRepeatDay);
     }
 
     void Awake()

@@ -16,9 +16,7 @@ public class MoPubBase
     {
         public enum Status
         {
-            Unknown,
-            Denied,
-            Consented
+            Unknown
         }
     }
 }

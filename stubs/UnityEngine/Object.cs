@@ -195,7 +195,6 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal bool awoken;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         internal override bool IsDestroyed => destroyed || gameObject == null || gameObject.destroyed;
@@ -219,7 +218,7 @@ namespace UnityEngine
                     return;
                 }
                 _enabled = value;
-                if (this is MonoBehaviour b && awoken && gameObject.activeInHierarchy)
+                if (this is MonoBehaviour b && b.awoken && gameObject.activeInHierarchy)
                 {
                     Engine.SetEnabledState(b, value);
                 }
@@ -229,7 +228,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool started, onEnabled;
+        internal bool awoken, started, onEnabled;
     }
 
     public class Transform : Component
@@ -381,7 +380,6 @@ namespace UnityEngine
 
         internal static void Wake(Component c)
         {
-            c.awoken |= !(c is MonoBehaviour);
             if (c is MonoBehaviour b)
             {
                 if (!b.awoken)

@@ -401,8 +401,7 @@ public class CreateMissionManager : MonoBehaviour
             NewGa.transform.SetParent(TargetParent.transform);
             NewGa.name = Ga[0];
             NewGa.transform.localPosition = new Vector3(float.Parse(Ga[2]), float.Parse(Ga[3]), 0);
-            // Scale z is 0 here, while new placements keep the prefab's z scale.
-            NewGa.transform.localScale = new Vector3(float.Parse(Ga[4]), float.Parse(Ga[5]), 0);
+            NewGa.transform.localScale = new Vector3(float.Parse(Ga[4]), float.Parse(Ga[5]), TargetPrefabList[int.Parse(Ga[0]) - 1].transform.localScale.z);
             NewGa.transform.localEulerAngles = new Vector3(0, 0, float.Parse(Ga[6]));
             NewGa.transform.Find("Text").GetComponent<Text>().text = Ga[1];
 

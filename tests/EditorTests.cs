@@ -149,7 +149,8 @@ public class EditorTests : SceneTest
         Step("click @Btn_Load");
         Assert.Equal("不存在任何关卡数据", Message);
         Place(5, 860, 490);
-        Step("mouse 1160 640", "down @Palette/3", "up @Palette/3", "frames 31", "click @ChangePanel/Rotate90", "click @Img_Ceiling_OnOff");
+        Step("click @ChangePanel/Rotate90", "mouse 1160 640", "down @Palette/3", "up @Palette/3", "frames 31", "click @Img_Ceiling_OnOff");
+        Editor.LastTargetGa.transform.localScale = new Vector3(2, 1, 1);
         Step("type @MissionName_Input 3_1", "type @Input_CannonNumber 2", "frames 1", "click @Btn_Save", "click @Btn_New");
         string saved = Editor.BasicContent;
 
@@ -159,7 +160,10 @@ public class EditorTests : SceneTest
         Assert.Equal(0, Editor.Grid_Mission.transform.childCount);
         Assert.Equal(("3_1", "2", false), (Editor.MissionName_Input.text, Editor.Input_CannonNumber.text, Editor.Img_Ceiling.enabled));
         Assert.Equal(saved, Editor.GameObjectToData());
-        Assert.Equal("1,1,0,2,5_Bomb_-100_-50_1_1_0,3_1_200_100_1_1_90", saved);
+        Assert.Equal("1,1,0,2,5_Bomb_-100_-50_1_1_90,3_1_200_100_2_1_0", saved);
+        Step("click @TargetParent/3", "click @ChangePanel/CopyUpright");
+        Assert.Equal(1, Placed(2).transform.localScale.y);
+        Assert.EndsWith(",3_1_-777_230_1_1_90", Editor.GameObjectToData());
 
         Engine.Reset();
         GameScene.Build();

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 /// <summary>
 /// dotnet run --project example -- game | editor: builds that scene and hands it the user's input.
@@ -8,7 +7,6 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         string scene = args.Length == 1 ? args[0] : string.Empty;
         switch (scene)
         {

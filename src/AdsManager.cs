@@ -297,6 +297,7 @@ public class AdsManager : MonoBehaviour
     private void OnInterstitialExpiredEvent(string adUnitId)
     {
         Debug.Log("OnInterstitialExpiredEvent: " + adUnitId);
+        LoadInterstitialAd();
     }
 
     private void OnRewardedVideoLoadedEvent(string adUnitId)
@@ -315,6 +316,7 @@ public class AdsManager : MonoBehaviour
     private void OnRewardedVideoExpiredEvent(string adUnitId)
     {
         Debug.Log("OnRewardedVideoExpiredEvent: " + adUnitId);
+        LoadRewardVideo();
     }
 
     private void OnRewardedVideoShownEvent(string adUnitId)
@@ -330,7 +332,7 @@ public class AdsManager : MonoBehaviour
     private void OnRewardedVideoFailedToPlayEvent(string adUnitId, string error)
     {
         Debug.Log("OnRewardedVideoFailedToPlayEvent: " + adUnitId + " error: " + error);
-        // Retries only when playback fails. A load failure is just logged and doesn't request
+        // Retries when playback fails. A load failure is just logged and doesn't request
         // again.
         LoadRewardVideo();
     }

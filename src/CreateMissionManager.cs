@@ -1,5 +1,6 @@
 using DG.Tweening;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -299,18 +300,23 @@ public class CreateMissionManager : MonoBehaviour
         string input;
         // Each line is parsed as a whole level and DataToGameObject clears the targets first, so
         // only the last line remains.
-        while ((input = reader.ReadLine()) != null)
+        try
         {
-            MissionName_Input.text = MissionName;
-            Message.text = "读取成功";
-            Message.color = new Color(1, 1, 0, 1);
-            Message.DOColor(new Color(1, 1, 1, 0), 1).SetDelay(3);
+            while ((input = reader.ReadLine()) != null)
+            {
+                MissionName_Input.text = MissionName;
+                Message.text = "读取成功";
+                Message.color = new Color(1, 1, 0, 1);
+                Message.DOColor(new Color(1, 1, 1, 0), 1).SetDelay(3);
 
-             DataToGameObject(input);
+                 DataToGameObject(input);
+            }
         }
-
-        reader.Dispose();
-        reader.Close();
+        finally
+        {
+            reader.Dispose();
+            reader.Close();
+        }
     }
 
      void BtnClick(GameObject ga)
@@ -352,11 +358,11 @@ public class CreateMissionManager : MonoBehaviour
 
                 completed += childs[i].name;
                 completed += "_" + childs[i].Find("Text").GetComponent<Text>().text;
-                completed += "_" + childs[i].localPosition.x;
-                completed += "_" + childs[i].localPosition.y;
-                completed += "_" + childs[i].localScale.x;
-                completed += "_" + childs[i].localScale.y;
-                completed += "_" + childs[i].localEulerAngles.z;
+                completed += "_" + childs[i].localPosition.x.ToString(CultureInfo.InvariantCulture);
+                completed += "_" + childs[i].localPosition.y.ToString(CultureInfo.InvariantCulture);
+                completed += "_" + childs[i].localScale.x.ToString(CultureInfo.InvariantCulture);
+                completed += "_" + childs[i].localScale.y.ToString(CultureInfo.InvariantCulture);
+                completed += "_" + childs[i].localEulerAngles.z.ToString(CultureInfo.InvariantCulture);
             }
         }
 
@@ -400,9 +406,9 @@ public class CreateMissionManager : MonoBehaviour
             GameObject NewGa = Instantiate(TargetPrefabList[int.Parse(Ga[0]) - 1]);
             NewGa.transform.SetParent(TargetParent.transform);
             NewGa.name = Ga[0];
-            NewGa.transform.localPosition = new Vector3(float.Parse(Ga[2]), float.Parse(Ga[3]), 0);
-            NewGa.transform.localScale = new Vector3(float.Parse(Ga[4]), float.Parse(Ga[5]), TargetPrefabList[int.Parse(Ga[0]) - 1].transform.localScale.z);
-            NewGa.transform.localEulerAngles = new Vector3(0, 0, float.Parse(Ga[6]));
+            NewGa.transform.localPosition = new Vector3(float.Parse(Ga[2], CultureInfo.InvariantCulture), float.Parse(Ga[3], CultureInfo.InvariantCulture), 0);
+            NewGa.transform.localScale = new Vector3(float.Parse(Ga[4], CultureInfo.InvariantCulture), float.Parse(Ga[5], CultureInfo.InvariantCulture), TargetPrefabList[int.Parse(Ga[0]) - 1].transform.localScale.z);
+            NewGa.transform.localEulerAngles = new Vector3(0, 0, float.Parse(Ga[6], CultureInfo.InvariantCulture));
             NewGa.transform.Find("Text").GetComponent<Text>().text = Ga[1];
 
             var text = NewGa.transform.GetComponentInChildren<Text>().transform;
@@ -496,6 +502,10 @@ public class CreateMissionManager : MonoBehaviour
             if (protect_time > 0)
             {
                 return;
+            }
+            if (LastTargetGa != null && LastTargetGa != ga)
+            {
+                Destroy(LastTargetGa.GetComponent<Outline>());
             }
             LastTargetGa = ga;
             if (!LastTargetGa.GetComponent<Outline>())

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -55,8 +56,7 @@ public class Game_Manager : MonoBehaviour
 
     public static bool IsInt(string value)
     {
-        // An empty string also matches, and int.Parse then throws on it in CreateMission.
-        return Regex.IsMatch(value, @"^[+-]?\d*$");
+        return Regex.IsMatch(value, @"^[+-]?\d+$");
     }
 
 	void Start()
@@ -560,12 +560,12 @@ public class Game_Manager : MonoBehaviour
 				ga.name = ga_str[0];
 
 				float dx = 0.02f;
-				Vector3 MB_Sca = new Vector3(float.Parse(ga_str[4]), float.Parse(ga_str[5]), 0.5f);
+				Vector3 MB_Sca = new Vector3(float.Parse(ga_str[4], CultureInfo.InvariantCulture), float.Parse(ga_str[5], CultureInfo.InvariantCulture), 0.5f);
 				ga.transform.localScale = Vector3.zero;
-				ga.transform.localEulerAngles = new Vector3(0, 0, float.Parse(ga_str[6]));
+				ga.transform.localEulerAngles = new Vector3(0, 0, float.Parse(ga_str[6], CultureInfo.InvariantCulture));
 				// Positions are in units of 0.02; for example (100, 50) maps to (2, 1), then moves
 				// down by 0.035. Blocks start 5 units higher and fall into place.
-				Vector3 MB_Pos = dx * new Vector3(float.Parse(ga_str[2]), float.Parse(ga_str[3]), 0);
+				Vector3 MB_Pos = dx * new Vector3(float.Parse(ga_str[2], CultureInfo.InvariantCulture), float.Parse(ga_str[3], CultureInfo.InvariantCulture), 0);
 				MB_Pos += new Vector3(0, -0.035f, 0);//ブロックの最大サイズを考慮して少し下げておく
 				Vector3 Pos_high = MB_Pos + new Vector3(0, 5f, 0);
 				ga.transform.localPosition = Pos_high;

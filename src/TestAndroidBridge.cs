@@ -22,6 +22,7 @@ public class TestAndroidBridge : MonoBehaviour
 
         string testData = pluginClass.Call<string>("test");
         Debug.Log("callAndroid:::"+testData);
+        pluginClass.Dispose();
     }
 
     public static void androidNotification(int time, string title, string content,bool repeat)
@@ -31,6 +32,7 @@ public class TestAndroidBridge : MonoBehaviour
         // The arguments must match the Java setReminder parameters in type and order: repeat,
         // time, title, content.
         pluginClass.Call("setReminder", new object[] { repeat, time, title, content });
+        pluginClass.Dispose();
     }
 
 }

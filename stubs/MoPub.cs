@@ -120,6 +120,19 @@ public class MoPubAndroid : MoPubBase
         }
     }
 
+    // The SDK drops a loaded ad that waits too long; this makes the unit's loaded ad expire now.
+    public static void Expire(string adUnitId)
+    {
+        if (loadedInterstitials.Remove(adUnitId))
+        {
+            MoPubManager.Later(() => MoPubManager.OnInterstitialExpiredEvent?.Invoke(adUnitId));
+        }
+        if (loadedVideos.Remove(adUnitId))
+        {
+            MoPubManager.Later(() => MoPubManager.OnRewardedVideoExpiredEvent?.Invoke(adUnitId));
+        }
+    }
+
     internal static void Reset()
     {
         foreach (var set in new[] { bannerUnits, interstitialUnits, rewardedUnits, loadedInterstitials, loadedVideos })

@@ -41,6 +41,22 @@ public class AdsTests : GameTest
     }
 
     [Fact]
+    public void ExpiredInterstitialAndRewardedVideoAreRequestedAgain()
+    {
+        StartGame();
+        Host.Frames(2);
+
+        MoPubAndroid.Expire("YOUR_INTERSTITIAL_AD_UNIT_ID");
+        MoPubAndroid.Expire("YOUR_REWARDED_VIDEO_AD_UNIT_ID");
+        Host.Frames(2);
+        Ads.ShowInterstitialAd();
+        Host.Frames(1);
+
+        Assert.Contains("OnInterstitialShownEvent", Log);
+        Assert.True(Ads.IsRewardVideoLoaded());
+    }
+
+    [Fact]
     public void BannerIsCreatedAtTheBottomCentreAndSwitched()
     {
         StartGame();

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -146,11 +147,14 @@ public class EditorTests : SceneTest
     [Fact]
     public void LoadListsTheLevelsAndASavedLevelLoadsBackTheSameAndIsPlayed()
     {
+        var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        (comma.NumberFormat.NumberDecimalSeparator, comma.NumberFormat.NumberGroupSeparator) = (",", ".");
+        CultureInfo.CurrentCulture = comma;
         Step("click @Btn_Load");
         Assert.Equal("不存在任何关卡数据", Message);
         Place(5, 860, 490);
         Step("click @ChangePanel/Rotate90", "mouse 1160 640", "down @Palette/3", "up @Palette/3", "frames 31", "click @Img_Ceiling_OnOff");
-        Editor.LastTargetGa.transform.localScale = new Vector3(2, 1, 1);
+        Editor.LastTargetGa.transform.localScale = new Vector3(2.5f, 1, 1);
         Step("type @MissionName_Input 3_1", "type @Input_CannonNumber 2", "frames 1", "click @Btn_Save", "click @Btn_New");
         string saved = Editor.BasicContent;
 
@@ -160,7 +164,7 @@ public class EditorTests : SceneTest
         Assert.Equal(0, Editor.Grid_Mission.transform.childCount);
         Assert.Equal(("3_1", "2", false), (Editor.MissionName_Input.text, Editor.Input_CannonNumber.text, Editor.Img_Ceiling.enabled));
         Assert.Equal(saved, Editor.GameObjectToData());
-        Assert.Equal("1,1,0,2,5_Bomb_-100_-50_1_1_90,3_1_200_100_2_1_0", saved);
+        Assert.Equal("1,1,0,2,5_Bomb_-100_-50_1_1_90,3_1_200_100_2.5_1_0", saved);
         Step("click @TargetParent/3", "click @ChangePanel/CopyUpright");
         Assert.Equal(1, Placed(2).transform.localScale.y);
         Assert.EndsWith(",3_1_-777_230_1_1_90", Editor.GameObjectToData());
@@ -171,6 +175,7 @@ public class EditorTests : SceneTest
         Game_Manager._inst.CreateMission("3_1");
         Host.Frames(120);
         Assert.Equal(new Vector3(4, 1.965f, 0), Game_Manager._inst.MissionTargetList[1].transform.localPosition);
+        Assert.Equal(-1.9825f, Game_Manager._inst.MissionTargetList[1].transform.Find("1").localPosition.x, 3);
         Assert.Equal(2, CannonManager._inst.CannonNumber);
     }
 

@@ -102,7 +102,7 @@ namespace UnityEngine
         public void Play() => Debug.Log("AudioSource plays " + (clip ? clip.name : "nothing"));
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
         readonly string className;
 
@@ -112,6 +112,11 @@ namespace UnityEngine
         }
 
         public void Call(string methodName, params object[] args) => Log(methodName, args);
+
+        // No Java object is held here, so there is nothing to release.
+        public void Dispose()
+        {
+        }
 
         public T Call<T>(string methodName, params object[] args)
         {

@@ -132,12 +132,6 @@ public class Game_Manager : MonoBehaviour
             InterstitialAdCDTime -= Time.deltaTime;
         }
 
-		Input.GetKeyDown(KeyCode.F1);
-		Input.GetKeyDown(KeyCode.F2);
-		Input.GetKeyDown(KeyCode.F3);
-		Input.GetKeyDown(KeyCode.F5);
-		Input.GetKeyDown(KeyCode.F8);
-
 		// Removing inside this loop shifts the next target into index i, which is skipped until
 		// the next frame.
 		for (int i = 0; i < TargetRigidbodyList.Count; i++)

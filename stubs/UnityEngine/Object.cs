@@ -335,7 +335,6 @@ namespace UnityEngine
             }
             pending.Clear();
             behaviours.RemoveAll(b => !b);
-            Input.EndFrame();
         }
 
         // Empties the scene and resets the stand-ins' own state.

@@ -31,43 +31,32 @@ namespace UnityEngine
         UpArrow,
         DownArrow,
         LeftArrow,
-        RightArrow,
-        F1,
-        F2,
-        F3,
-        F5,
-        F8
+        RightArrow
     }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; set; }
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
-
-        // The host presses or releases a key; GetKeyDown is true until the end of that frame.
+        // The host presses or releases a key.
         public static void SetKey(KeyCode key, bool down)
         {
-            if (down && held.Add(key))
+            if (down)
             {
-                pressed.Add(key);
+                held.Add(key);
             }
-            else if (!down)
+            else
             {
                 held.Remove(key);
             }
         }
 
-        internal static void EndFrame() => pressed.Clear();
-
         internal static void Reset()
         {
             held.Clear();
-            pressed.Clear();
             mousePosition = Vector3.zero;
         }
     }

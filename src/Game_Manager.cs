@@ -162,13 +162,6 @@ public class Game_Manager : MonoBehaviour
                     MissionTargetList.Remove(TargetRigidbodyList[i].transform.parent.gameObject);
                     TargetRigidbodyList.Remove(TargetRigidbodyList[i]);
 
-                    if (ga_next.transform.parent.name.Equals("6"))
-					{
-					}
-					else if (ga_next.transform.parent.name.Equals("7"))
-					{
-					}
-
                         Destroy(ga_next);
 				       CheckTargetList();
                     }
@@ -528,17 +521,11 @@ public class Game_Manager : MonoBehaviour
 
                 });
 			}
-			else
-			{
-			}
 
 			if (ss2[2].Equals("1"))//ceiling
 			{
                 Ceiling.transform.DOScale(new Vector3(8.16f, 5f, 1f), 1f);
             }
-			else
-			{
-			}
 			CannonBallNumber = int.Parse(ss2[3]);
 			for (int i = 4; i < ss2.Length; i++)
 			{

@@ -78,14 +78,6 @@ public class GotoPiece : MonoBehaviour
             posList.Add(left_4);
         }
 
-        Vector3[] p = new Vector3[posList.Count];
-        int[] tx = new int[posList.Count];
-        for (int i = 0; i < posList.Count; i++)
-        {
-            p[i] = posList[i];
-            tx[i] = i;
-        }
-
         // Integer division drops any trailing one or two points that don't make a full triangle.
         int n = posList.Count / 3;
 
@@ -115,22 +107,22 @@ public class GotoPiece : MonoBehaviour
     {
         GameObject Piece = GameObject.Instantiate<GameObject>(Game_Manager._inst.TargetParent.transform.parent.Find("PiecePrefab").gameObject);
 
-        Vector3[] p = new Vector3[3];
-        p[0] = pos1;
-        p[1] = pos2;
-        p[2] = pos3;
+        Vector3[] vertices = new Vector3[3];
+        vertices[0] = pos1;
+        vertices[1] = pos2;
+        vertices[2] = pos3;
 
-        int[] _int = new int[3];
-        _int[0] = 0;
-        _int[1] = 1;
-        _int[2] = 2;
+        int[] triangles = new int[3];
+        triangles[0] = 0;
+        triangles[1] = 1;
+        triangles[2] = 2;
 
         Piece.name = "Piece";
         // Reading mesh gives this clone its own mesh instance. Clearing first lets a three-vertex
         // array replace the old vertex data before triangles index into it.
         Piece.GetComponent<MeshFilter>().mesh.Clear();
-        Piece.GetComponent<MeshFilter>().mesh.vertices = p;
-        Piece.GetComponent<MeshFilter>().mesh.triangles = _int;
+        Piece.GetComponent<MeshFilter>().mesh.vertices = vertices;
+        Piece.GetComponent<MeshFilter>().mesh.triangles = triangles;
         Piece.transform.localPosition = Vector3.zero;
         // localPosition is set again after parenting, because SetParent keeps world position by
         // default.
@@ -147,7 +139,6 @@ public class GotoPiece : MonoBehaviour
             // triangle shape's pose.
             Piece.transform.localScale = new Vector3(1, 1, 0.4f);
             Piece.transform.localPosition = new Vector3(0, -0.85f, 1.51f);
-            Piece.transform.localEulerAngles = Vector3.zero;
             Piece.transform.localEulerAngles = new Vector3(90, 0, 90);
         }
     }

@@ -322,10 +322,10 @@ public class Game_Manager : MonoBehaviour
         Dictionary<string, string> eventValues = new Dictionary<string, string>();
         switch (appsFlyerType)
         {
-            case Game_Manager.AppsFlyerType.InterstitialAd:
+            case AppsFlyerType.InterstitialAd:
                 eventValues.Add("af_InterstitialAd", "1");
                 break;
-            case Game_Manager.AppsFlyerType.RewardVideo:
+            case AppsFlyerType.RewardVideo:
                 eventValues.Add("af_RewardVideo", "1");
                 break;
         }
@@ -430,7 +430,7 @@ public class Game_Manager : MonoBehaviour
 
                     UIManager._inst.SetImgCannol();
                     CreateMission(Mission_Big_Number + "_" + Mission_Small_Number, string.Empty, 0.1f);
-					UIManager._inst.Cannon.transform.DOLocalMove(UIManager._inst.CannonBasicPos + new Vector3(0, 0, 0), 1f).OnComplete(delegate ()
+					UIManager._inst.Cannon.transform.DOLocalMove(UIManager._inst.CannonBasicPos, 1f).OnComplete(delegate ()
 					{
 						// Fighting starts only after the cannon slides back in, which keeps shots
 						// and win/loss checks off during the change.

@@ -71,7 +71,7 @@ public class CreateMissionManager : MonoBehaviour
     /// Outline blink state: 0 starts the fade to yellow, 1 means a tween is running, 2 starts the
     /// fade to red.
     /// </summary>
-    private int outline_x;
+    private int outline_step;
     void Awake()
     {
         _inst = this;
@@ -437,7 +437,7 @@ public class CreateMissionManager : MonoBehaviour
         MoushTargetType = 0;
 
         protect_time = 0.5f;
-        outline_x = 0;
+        outline_step = 0;
     }
 
 
@@ -517,7 +517,7 @@ public class CreateMissionManager : MonoBehaviour
             MoushTargetType = 0;
 
             protect_time = 0.5f;
-            outline_x = 0;
+            outline_step = 0;
         }
     }
 
@@ -561,7 +561,7 @@ public class CreateMissionManager : MonoBehaviour
         {
             // Looks up the camera by child name each frame; the object must have a child called
             // "Main Camera".
-            Vector3 pos = transform.Find("Main Camera").GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition + new Vector3(0, 0, 0));
+            Vector3 pos = transform.Find("Main Camera").GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
             MoushTargetGa.transform.position = new Vector3(pos.x, pos.y,MoushTargetGa.transform.position.z);
         }
 
@@ -593,15 +593,15 @@ public class CreateMissionManager : MonoBehaviour
 
             // Switching between 0 and 2 only when a tween finishes makes the outline keep blinking
             // between yellow and red.
-            if(outline_x == 0)
+            if(outline_step == 0)
             {
-                outline_x = 1;
-                LastTargetGa.GetComponent<Outline>().DOColor(Color.yellow, 0.1f).OnComplete(() => outline_x = 2);
+                outline_step = 1;
+                LastTargetGa.GetComponent<Outline>().DOColor(Color.yellow, 0.1f).OnComplete(() => outline_step = 2);
             }
-            if(outline_x == 2)
+            if(outline_step == 2)
             {
-                outline_x = 1;
-                LastTargetGa.GetComponent<Outline>().DOColor(Color.red, 0.1f).OnComplete(() => outline_x = 0);        
+                outline_step = 1;
+                LastTargetGa.GetComponent<Outline>().DOColor(Color.red, 0.1f).OnComplete(() => outline_step = 0);        
             }
             
         }

@@ -89,7 +89,7 @@ public class CreateMissionManager : MonoBehaviour
 
         for (int i = 0; i < TargetPrefabList.Count; i++)
         {
-            EventTriggerListener.Get(TargetPrefabList[i].gameObject).onDown = TargetPrefabListBtnClick;
+            EventTriggerListener.Get(TargetPrefabList[i].gameObject).onDown = TargetPrefabListBtnDown;
             EventTriggerListener.Get(TargetPrefabList[i].gameObject).onUp = TargetPrefabListBtnUp;
         }
 
@@ -445,7 +445,7 @@ public class CreateMissionManager : MonoBehaviour
     /// Starts dragging a fresh copy of the pressed palette prefab; does nothing while another
     /// target is still being dragged.
     /// </summary>
-    void TargetPrefabListBtnClick(GameObject ga)
+    void TargetPrefabListBtnDown(GameObject ga)
     {
         if (MoushTargetGa != null)
         {

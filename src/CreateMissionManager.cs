@@ -277,14 +277,7 @@ public class CreateMissionManager : MonoBehaviour
     public void WriteIntoTxt(string MissionName, string MissionContent)
     {
         FileInfo fi = new FileInfo(Application.dataPath + "/MissionData/" + MissionName + ".txt");
-        if (!fi.Exists)
-        {
-            writer = fi.CreateText();
-        }
-        else
-        {
-            writer = fi.CreateText();
-        }
+        writer = fi.CreateText();
 
         writer.WriteLine(MissionContent);
 
